@@ -10,6 +10,7 @@ using UnityEngine.UI;
 public sealed class Alert : MonoBehaviour
 {
 	private const string PATH = "Alert/Alert";
+	public static class Command { public const int IAPAlert = 32; }	// the store's notices use the shop's font size
 	private static Alert _instance;
 	private static Queue<string> strQueue = new Queue<string>();
 	/// <summary>

@@ -25,7 +25,7 @@ public class Gacha : MonoBehaviour
     public Sprite[] gachaIconSprite;
     public Image gachaIconImage;
     [Space]
-    public UIGradient textGradient;
+    public UITextGradient textGradient;
     public Text newDinoText;
     public Color[] textColors;
     public EasyTween[] leafTween;

@@ -11,8 +11,8 @@ public sealed class LanguageEventListener : MonoBehaviour
 	public Xml.DinoNameElement dinoName;
 	public Xml.DinoStoryElement dinoStroy;
 	public Xml.DinoSkinName1Element dinoSkinName1;
-	public Xml.DinoSkinName1Element dinoSkinName2;
-	public Xml.DinoSkinName1Element dinoSkinName3;
+	public Xml.DinoSkinName2Element dinoSkinName2;
+	public Xml.DinoSkinName3Element dinoSkinName3;
 
 	public Xml.UIElement UI;
 	public Xml.BattleElement battle;

@@ -24,7 +24,7 @@ public sealed class SystemData
 
     public int DinoCoin
     {
-        get { return 117440511;
+        get { return string.IsNullOrEmpty(dinoCoin) ? 0 : Convert.ToInt32(AES.decryptAES256(dinoCoin));
         }
 
         set
@@ -34,14 +34,14 @@ public sealed class SystemData
     }
 
     /// <summary>
-    /// An empty field is first filled with encrypted DateTime.MinValue, so the getter writes state
+    /// An empty or null field is first filled with encrypted DateTime.MinValue, so the getter writes state
     /// and a save that was never rewarded reads as MinValue.
     /// </summary>
     public DateTime RewardTime //보상받은 시간
     {
         get
         {
-            if (rewardTime == string.Empty)
+            if (string.IsNullOrEmpty(rewardTime))
             {
                 rewardTime = AES.encryptAES256(DateTime.MinValue.ToString());
             }

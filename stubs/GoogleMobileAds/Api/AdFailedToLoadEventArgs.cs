@@ -1,3 +1,4 @@
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api.AdFailedToLoadEventArgs): moved here unchanged from src/.
 namespace GoogleMobileAds.Api
 {
     using System;

@@ -1,3 +1,4 @@
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api.CustomNativeEventArgs): moved here unchanged from src/.
 using System;
 
 namespace GoogleMobileAds.Api
