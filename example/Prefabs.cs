@@ -46,15 +46,15 @@ public static class Prefabs
             illust[i] = (Sprite)Asset(typeof(Sprite), "illust" + i);
 
             GameObject ui = Root("Spine/UI/" + i);
-            Host.Add<SkeletonGraphic>(ui).skeletonData = skeletonData;
-            Host.Add<Canvas>(ui);
-            Host.Add<SpineController>(ui).isSprite = false;
+            ui.AddComponent<SkeletonGraphic>().skeletonData = skeletonData;
+            ui.AddComponent<Canvas>();
+            ui.AddComponent<SpineController>().isSprite = false;
             spineUI[i] = ui;
 
             GameObject sprite = Root("Spine/Sprite/" + i);
-            Host.Add<SkeletonAnimation>(sprite).skeletonData = skeletonData;
-            Host.Add<SpineController>(sprite).isSprite = true;
-            Host.Add<Dino>(sprite);
+            sprite.AddComponent<SkeletonAnimation>().skeletonData = skeletonData;
+            sprite.AddComponent<SpineController>().isSprite = true;
+            sprite.AddComponent<Dino>();
             spineSprite[i] = sprite;
         }
 
@@ -70,6 +70,8 @@ public static class Prefabs
         Host.Add<LoadingScene>(Root("Loading/LoadingScene2"));
 
         Option option = Host.Add<Option>(Root(GameConst.PATH_UI_OPTION));
+        option.surrenderObject = Host.Obj("surrenderObject", option.transform);
+        option.surrenderText = Host.Ui<Text>("surrenderText", option.surrenderObject.transform);
 
         Resources.Register("GPGS/Cover", Asset(typeof(Texture2D), "Cover"));
 

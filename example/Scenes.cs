@@ -128,6 +128,12 @@ public static class Scenes
         management.buttons = buttons;
         management.buyQuestion = buyQuestion;
         management.cardPrefab = Prefabs.card;
+        management.skinImages = new Image[4];
+        management.skinTexts = new Text[4];
+        management.motionImages = new Image[7];
+        management.motionTexts = new Text[7];
+        management.storyObject = Host.Obj("storyObject", management.transform);
+        management.storyText = Host.Ui<Text>("storyText", management.storyObject.transform);
 
         Shop shop = Window<Shop>("Shop");
         scene01.shopObject = shop.gameObject;
@@ -230,6 +236,17 @@ public static class Scenes
         scene02.surrenderText = Host.Ui<Text>("surrenderText", scene02.surrenderObject.transform);
         scene02.cheatObject = Host.Obj("Cheat", canvas);
         scene02.cheatText = Host.Ui<Text>("cheatText", scene02.cheatObject.transform);
+
+        flow.scene02 = scene02;
+        flow.sceneData = data;
+        flow.sceneAI = ai;
+        flow.sceneAction = action;
+        flow.sceneUI = ui;
+        flow.gameInfo = gameInfo;
+        flow.gameIcon = icon;
+        flow.resultWindow = result;
+        ui.playerInfoContainer = info[0];
+        ui.enemyInfoContainer = info[1];
 
         data.sceneAI = ai;
         data.sceneUI = ui;

@@ -6,7 +6,6 @@ namespace Firebase
     public enum DependencyStatus
     {
         Available,
-        UnavailableOther,
     }
 
     public static class FirebaseApp

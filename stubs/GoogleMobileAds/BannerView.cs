@@ -12,7 +12,6 @@ namespace GoogleMobileAds.Api
     public enum AdPosition
     {
         Top,
-        Bottom,
     }
 
     public class BannerView

@@ -3,13 +3,12 @@ namespace GooglePlayGames.BasicApi
 {
     public enum DataSource
     {
-        ReadCacheOrNetwork,
         ReadNetworkOnly,
     }
 
     public class PlayGamesClientConfiguration
     {
-        public bool EnableSavedGames { get; private set; }
+        internal bool savedGames;
 
         public class Builder
         {
@@ -23,7 +22,7 @@ namespace GooglePlayGames.BasicApi
 
             public PlayGamesClientConfiguration Build()
             {
-                return new PlayGamesClientConfiguration { EnableSavedGames = enableSavedGames };
+                return new PlayGamesClientConfiguration { savedGames = enableSavedGames };
             }
         }
     }

@@ -49,18 +49,13 @@ namespace GooglePlayGames
         public ILocalUser localUser { get { return user; } }
 
         // Null unless the configuration enabled saved games.
-        public ISavedGameClient SavedGame { get { return configuration.EnableSavedGames ? savedGameClient : null; } }
+        public ISavedGameClient SavedGame { get { return configuration.savedGames ? savedGameClient : null; } }
 
         // The local account is always there, so signing in (silent or not) succeeds at once.
         public void Authenticate(Action<bool> callback, bool silent)
         {
             user.SignIn(LocalAccountName);
             callback(true);
-        }
-
-        public void Authenticate(ILocalUser unused, Action<bool> callback)
-        {
-            Authenticate(callback, false);
         }
 
         public void SignOut()
@@ -91,12 +86,6 @@ namespace GooglePlayGames
         public void ShowLeaderboardUI()
         {
         }
-
-        // The local account has no friends list: it loads empty.
-        public void LoadFriends(ILocalUser unused, Action<bool> callback)
-        {
-            callback(user.authenticated);
-        }
     }
 
     // The signed-in local account; its id is its name.
@@ -114,7 +103,6 @@ namespace GooglePlayGames
         public string id { get; private set; }
         // No profile picture here.
         public Texture2D image { get { return null; } }
-        public IUserProfile[] friends { get { return new IUserProfile[0]; } }
 
         internal void SignIn(string name)
         {
@@ -135,9 +123,10 @@ namespace GooglePlayGames
             platform.Authenticate(callback, false);
         }
 
+        // The local account has no friends list: it loads empty once signed in.
         public void LoadFriends(Action<bool> callback)
         {
-            platform.LoadFriends(this, callback);
+            callback(authenticated);
         }
     }
 }

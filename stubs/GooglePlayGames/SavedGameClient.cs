@@ -7,8 +7,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum ConflictResolutionStrategy
     {
-        UseLongestPlaytime,
-        UseOriginal,
         UseUnmerged,
     }
 

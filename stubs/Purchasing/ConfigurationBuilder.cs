@@ -7,8 +7,6 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription,
     }
 
     public static class GooglePlay
@@ -76,7 +74,7 @@ namespace UnityEngine.Purchasing
                 storeSpecificId = storeIDs.For(GooglePlay.Name, id);
             else if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer)
                 storeSpecificId = storeIDs.For(AppleAppStore.Name, id);
-            products.Add(new Product(new ProductDefinition(id, storeSpecificId, type)));
+            products.Add(new Product(new ProductDefinition(id, storeSpecificId)));
             return this;
         }
     }

@@ -18,14 +18,14 @@ namespace Spine
 
     public class TrackEntry
     {
-        public int TrackIndex { get; internal set; }
         public Animation Animation { get; internal set; }
-        public bool Loop { get; internal set; }
-        public float Delay { get; internal set; }
+        internal int trackIndex;
+        internal bool loop;
+        internal float delay;
         // Seconds played since this entry became current.
-        public float TrackTime { get; internal set; }
+        internal float trackTime;
 
-        // For a queued entry at the head of its queue: the TrackTime of the current entry at which it starts.
+        // For a queued entry at the head of its queue: the trackTime of the current entry at which it starts.
         internal float startAt;
     }
 
@@ -90,14 +90,14 @@ namespace Spine
             List<TrackEntry> queue = Queue(trackIndex);
             while (true)
             {
-                float from = entry.TrackTime;
+                float from = entry.trackTime;
                 float to = from + delta;
                 TrackEntry next = queue.Count > 0 ? queue[0] : null;
                 bool switching = next != null && to >= next.startAt;
                 if (switching) to = next.startAt;
 
                 if (!FireEvents(entry, from, to)) return;
-                entry.TrackTime = to;
+                entry.trackTime = to;
                 if (!switching) return;
 
                 // The time left over in this frame is played by the next entry.
@@ -105,16 +105,16 @@ namespace Spine
                 queue.RemoveAt(0);
                 current[trackIndex] = next;
                 entry = next;
-                if (queue.Count > 0) queue[0].startAt = StartTime(entry, queue[0].Delay);
+                if (queue.Count > 0) queue[0].startAt = StartTime(entry, queue[0].delay);
             }
         }
 
-        // Where in the previous entry's TrackTime a queued entry starts.
+        // Where in the previous entry's trackTime a queued entry starts.
         private static float StartTime(TrackEntry previous, float delay)
         {
             float duration = previous.Animation.Duration;
-            float time = previous.TrackTime;
-            if (previous.Loop && duration > 0f)
+            float time = previous.trackTime;
+            if (previous.loop && duration > 0f)
                 return Math.Max(1f, (float)Math.Ceiling(time / duration)) * duration + delay;
             // A non-looping entry that already ended counts the delay from now.
             return Math.Max(duration, time) + delay;
@@ -128,7 +128,7 @@ namespace Spine
             float duration = animation.Duration;
             foreach (Event e in new List<Event>(animation.Events))
             {
-                if (entry.Loop && duration > 0f)
+                if (entry.loop && duration > 0f)
                 {
                     // One loop back too, for an event at the very end of the loop before.
                     for (float k = Math.Max(0f, (float)Math.Floor(from / duration) - 1f); k * duration < to; k++)
@@ -151,14 +151,14 @@ namespace Spine
         private bool Raise(TrackEntry entry, Event e)
         {
             if (Event != null) Event(entry, e);
-            return GetCurrent(entry.TrackIndex) == entry;
+            return GetCurrent(entry.trackIndex) == entry;
         }
 
         private TrackEntry NewEntry(int trackIndex, string animationName, bool loop, float delay)
         {
             Animation animation = Data.SkeletonData.FindAnimation(animationName);
             if (animation == null) throw new ArgumentException("Animation not found: " + animationName, nameof(animationName));
-            return new TrackEntry { TrackIndex = trackIndex, Animation = animation, Loop = loop, Delay = delay };
+            return new TrackEntry { trackIndex = trackIndex, Animation = animation, loop = loop, delay = delay };
         }
 
         private List<TrackEntry> Queue(int trackIndex)

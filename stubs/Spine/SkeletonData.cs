@@ -29,7 +29,7 @@ namespace Spine
     public class Animation
     {
         public string Name { get; }
-        public float Duration { get; set; }
+        public float Duration { get; }
         // Fired by AnimationState when playback passes their Time.
         public List<Event> Events { get; set; } = new List<Event>();
 

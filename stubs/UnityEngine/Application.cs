@@ -2,21 +2,18 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor,
 		OSXPlayer,
 		WindowsPlayer,
 		WindowsEditor,
 		IPhonePlayer,
 		Android,
 		LinuxPlayer,
-		LinuxEditor,
 	}
 
 	public enum SystemLanguage
@@ -25,13 +22,6 @@ namespace UnityEngine
 		Japanese,
 		Korean,
 		Unknown,
-	}
-
-	public enum NetworkReachability
-	{
-		NotReachable,
-		ReachableViaCarrierDataNetwork,
-		ReachableViaLocalAreaNetwork,
 	}
 
 	public static class Application
@@ -66,12 +56,6 @@ namespace UnityEngine
 					default: return SystemLanguage.English;
 				}
 			}
-		}
-
-		/// <summary>Whether this machine has a working network interface.</summary>
-		public static NetworkReachability internetReachability
-		{
-			get { return NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 		}
 
 		static RuntimePlatform MachinePlatform()

@@ -180,9 +180,12 @@ namespace UnityEngine
 		{
 			MethodInfo m = FindMessage(b.GetType(), message);
 			if (m == null) return;
+			int count = m.GetParameters().Length;
+			// A message may leave out its one argument, as OnApplicationPause() may.
+			if (count != 0 && count != args.Length) return;
 			try
 			{
-				m.Invoke(b, m.GetParameters().Length == 0 ? null : args);
+				m.Invoke(b, count == 0 ? null : args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -213,7 +216,7 @@ namespace UnityEngine
 
 		internal static void QueueDestroy(Object obj)
 		{
-			if ((object)obj != null && !obj.isDestroyed && !pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
+			if ((object)obj != null && !obj.isDestroyed && !pendingDestroy.Exists(x => ReferenceEquals(x, obj))) pendingDestroy.Add(obj);
 		}
 
 		static void ProcessDestroys()
@@ -250,9 +253,9 @@ namespace UnityEngine
 				go.transform.SetParentQuiet(null);
 				foreach (GameObject g in tree)
 				{
+					Object.RemoveRef(objects, g);
 					foreach (Component c in g.components) c.isDestroyed = true;
 					g.isDestroyed = true;
-					objects.Remove(g);
 				}
 			}
 			else if (obj is Component)
@@ -266,7 +269,7 @@ namespace UnityEngine
 					Disable(b);
 					if (b.awoken) Send(b, "OnDestroy");
 				}
-				c.gameObject.components.Remove(c);
+				Object.RemoveRef(c.gameObject.components, c);
 				c.isDestroyed = true;
 			}
 			else

@@ -72,7 +72,7 @@ namespace UnityEngine
 		/// <summary>What Unity serializes: public or [SerializeField] instance fields, not [NonSerialized], const or readonly.</summary>
 		internal static bool IsSerialized(FieldInfo f)
 		{
-			if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsNotSerialized) return false;
+			if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
 
@@ -84,7 +84,11 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (IsSerialized(f)) f.SetValue(copy, CopyValue(f.GetValue(source), map, depth));
+					if (!IsSerialized(f)) continue;
+					object value = f.GetValue(source);
+					// Unity's serialized fields are never null: a copy gets an empty value instead.
+					if (value == null && depth < MaxDepth) value = EmptyValue(f.FieldType);
+					f.SetValue(copy, CopyValue(value, map, depth));
 				}
 			}
 			receiver = copy as ISerializationCallbackReceiver;
@@ -114,7 +118,7 @@ namespace UnityEngine
 			}
 			if (value is UnityEventBase) return ((UnityEventBase)value).CloneWith(map);
 			// A [Serializable] class of the game is held by value, so the copy gets its own.
-			if (t.IsSerializable && t.Assembly != typeof(object).Assembly && depth < MaxDepth)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && depth < MaxDepth)
 			{
 				object copy = New(t);
 				CopyFields(value, copy, map, depth + 1);
@@ -122,6 +126,20 @@ namespace UnityEngine
 			}
 			// Anything else the engine would not serialize keeps its reference.
 			return value;
+		}
+
+		/// <summary>What Unity's serializer holds for a null field: "", an empty array or list, a new serializable object.</summary>
+		internal static object EmptyValue(Type t)
+		{
+			if (t == typeof(string)) return "";
+			if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
+			if (IsList(t)) return Activator.CreateInstance(t, true);
+			if (t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+				&& t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
+			{
+				return New(t);
+			}
+			return null;
 		}
 
 		internal static bool IsList(Type t)

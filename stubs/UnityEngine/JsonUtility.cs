@@ -68,10 +68,28 @@ namespace UnityEngine
 						p.Readable = true;
 						p.Writable = true;
 						p.Ignored = false;
+						p.ValueProvider = new NeverNull(p.ValueProvider, f.FieldType);
 						properties.Add(p);
 					}
 				}
 				return properties;
+			}
+
+			/// <summary>Unity writes a null string as "", a null list as [] and a null object with its defaults.</summary>
+			sealed class NeverNull : IValueProvider
+			{
+				readonly IValueProvider inner;
+				readonly Type type;
+
+				public NeverNull(IValueProvider inner, Type type)
+				{
+					this.inner = inner;
+					this.type = type;
+				}
+
+				public object GetValue(object target) { return inner.GetValue(target) ?? Cloner.EmptyValue(type); }
+
+				public void SetValue(object target, object value) { inner.SetValue(target, value); }
 			}
 
 			static bool IsEngineBase(Type t)
@@ -95,7 +113,7 @@ namespace UnityEngine
 				if (t.IsArray) return t.GetArrayRank() == 1 && SupportedElement(t.GetElementType());
 				if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SupportedElement(t.GetGenericArguments()[0]);
 				if (typeof(Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t)) return false;
-				return t.IsSerializable && !t.IsAbstract && t.Assembly != typeof(object).Assembly;
+				return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && t.Assembly != typeof(object).Assembly;
 			}
 
 			static bool SupportedElement(Type t)

@@ -35,14 +35,21 @@ namespace UnityEngine
 
 		public override bool Equals(object other)
 		{
-			Object o = other as Object;
-			if (o == null && other != null) return false;
-			return this == o;
+			// Like Unity's, a destroyed object equals null and any other destroyed object.
+			if (other != null && !(other is Object)) return false;
+			return this == (Object)other;
 		}
 
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		/// <summary>Removes by reference: Equals would take one destroyed object for another.</summary>
+		internal static void RemoveRef<T>(List<T> list, T item) where T : Object
+		{
+			int i = list.FindIndex(x => ReferenceEquals(x, item));
+			if (i >= 0) list.RemoveAt(i);
+		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{

@@ -50,7 +50,7 @@ namespace UnityEngine
 		/// <summary>Moves the transform without sending activation messages (used while cloning).</summary>
 		internal void SetParentQuiet(Transform parent)
 		{
-			if (m_Parent != null) m_Parent.children.Remove(this);
+			if ((object)m_Parent != null) RemoveRef(m_Parent.children, this);
 			m_Parent = parent;
 			if (parent != null) parent.children.Add(this);
 		}
@@ -61,11 +61,11 @@ namespace UnityEngine
 
 		public int GetSiblingIndex()
 		{
-			if (m_Parent != null) return m_Parent.children.IndexOf(this);
+			if (m_Parent != null) return m_Parent.children.FindIndex(x => ReferenceEquals(x, this));
 			int index = 0;
 			foreach (GameObject go in EngineLoop.LiveObjects())
 			{
-				if (go.transform == this) return index;
+				if (ReferenceEquals(go.transform, this)) return index;
 				if (go.transform.parent == null) index++;
 			}
 			return 0;
@@ -74,7 +74,7 @@ namespace UnityEngine
 		public void SetSiblingIndex(int index)
 		{
 			if (m_Parent == null) return;
-			m_Parent.children.Remove(this);
+			RemoveRef(m_Parent.children, this);
 			m_Parent.children.Insert(Mathf.Clamp(index, 0, m_Parent.children.Count), this);
 		}
 
