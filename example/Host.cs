@@ -6,7 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -127,20 +126,40 @@ public static class Host
     }
 
     /// <summary>
+    /// Runs _seconds of frames, as the time a player spends watching after a tap, and gives back the texts that
+    /// showed for a moment in it but are gone at its end (fading notices).
+    /// </summary>
+    public static List<string> Watch(float _seconds)
+    {
+        List<string> seen = new List<string>();
+        for (double time = 0; time < _seconds - 1e-6; time += EngineLoop.step)
+        {
+            EngineLoop.Frame();
+            seen.AddRange(TextLines().Except(seen));
+        }
+        return seen.Except(TextLines()).ToList();
+    }
+
+    /// <summary>
     /// The active scene, the coin balance and every active, non-empty Text as `name: text`.
     /// </summary>
     public static string Screen()
     {
-        StringBuilder screen = new StringBuilder();
-        screen.AppendLine("== " + SceneManager.GetActiveScene().name + " | coins " + GameData.singleton.SystemData.DinoCoin + " ==");
+        return "== " + SceneManager.GetActiveScene().name + " | coins " + GameData.singleton.SystemData.DinoCoin + " ==\n"
+            + string.Join("\n", TextLines());
+    }
+
+    private static List<string> TextLines()
+    {
+        List<string> lines = new List<string>();
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
         {
             if (!string.IsNullOrEmpty(text.text))
             {
-                screen.AppendLine(text.name + ": " + text.text.Replace("\n", " / "));
+                lines.Add(text.name + ": " + text.text.Replace("\n", " / "));
             }
         }
-        return screen.ToString().TrimEnd();
+        return lines;
     }
 
     /// <summary>

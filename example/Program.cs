@@ -1,6 +1,6 @@
 // Host example: plays Unity's part for the game's scripts on an Android phone, one typed tap a line.
 using System;
-using System.IO;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -26,8 +26,12 @@ public static class Program
             {
                 Console.WriteLine(error);
             }
-            EngineLoop.Run(Host.SECONDS_PER_TAP);
+            List<string> gone = Host.Watch(Host.SECONDS_PER_TAP);
             Console.WriteLine(Host.Screen());
+            foreach (string text in gone)
+            {
+                Console.WriteLine("(shown a moment) " + text);
+            }
         }
 
         // Unity sends this when the app closes; GameData saves on it.
