@@ -22,6 +22,11 @@ public static class Prefabs
 
     public static UnityEngine.Object Asset(Type _type, string _name)
     {
+        if (_type == typeof(AudioClip))
+        {
+            // A second of silence, so a playing clip can be seen playing.
+            return AudioClip.Create(_name, 44100, 1, 44100, false);
+        }
         UnityEngine.Object asset = _type == typeof(Texture2D) ? new Texture2D(4, 4) : (UnityEngine.Object)Activator.CreateInstance(_type);
         asset.name = _name;
         return asset;

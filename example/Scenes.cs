@@ -2,6 +2,7 @@
 // wired, then activated, so the scripts wake with every field set.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -19,6 +20,7 @@ public static class Scenes
         Host.Add<SingletonAuto>(Host.Obj("SingletonAuto", root.transform));
         Host.Add<DinoSound>(Host.Obj("DinoSound", root.transform));
         buttons = Host.Add<Buttons>(Host.Obj("Buttons", root.transform));
+        Host.Add<EventSystem>(Host.Obj("EventSystem", root.transform));
     }
 
     private static void End()

@@ -8,35 +8,28 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		public int samples { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
-		public float length { get { return frequency > 0 ? samples / (float)frequency : 0f; } }
+		/// <summary>Seconds; a clip made without Create is 0 long.</summary>
+		public float length { get; private set; }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
 			AudioClip clip = new AudioClip();
 			clip.name = name;
-			clip.samples = lengthSamples;
-			clip.channels = channels;
-			clip.frequency = frequency;
+			clip.length = frequency > 0 ? lengthSamples / (float)frequency : 0f;
 			return clip;
 		}
 	}
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
+		/// <summary>The sprite's area of its texture, in pixels.</summary>
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			Sprite sprite = new Sprite();
 			sprite.name = texture != null ? texture.name : "";
-			sprite.texture = texture;
 			sprite.rect = rect;
-			sprite.pivot = pivot;
 			return sprite;
 		}
 	}
@@ -44,24 +37,13 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly string m_Text;
-		readonly byte[] m_Bytes;
 
-		public TextAsset() : this("") { }
-
-		public TextAsset(string text)
+		internal TextAsset(string text)
 		{
 			m_Text = text;
-			m_Bytes = Encoding.UTF8.GetBytes(text);
-		}
-
-		internal TextAsset(string text, byte[] bytes)
-		{
-			m_Text = text;
-			m_Bytes = bytes;
 		}
 
 		public string text { get { return m_Text; } }
-		public byte[] bytes { get { return m_Bytes; } }
 
 		public override string ToString() { return m_Text; }
 	}
@@ -102,12 +84,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public void Apply() { }
-
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-
-		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 
 		/// <summary>An 8-bit RGBA PNG of the pixels, top row first.</summary>
 		public byte[] EncodeToPNG()

@@ -6,7 +6,6 @@ namespace UnityEngine
 		[SerializeField] AudioClip m_Clip;
 		[SerializeField] float m_Volume = 1f;
 		[SerializeField] bool m_Loop;
-		[SerializeField] bool m_Mute;
 		bool playing;
 		float playStart;
 		float oneShotEnd = -1f;
@@ -17,8 +16,6 @@ namespace UnityEngine
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-
-		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
 
 		/// <summary>True from Play until Stop, or until a clip that does not loop has run its length; one shots count too.</summary>
 		public bool isPlaying

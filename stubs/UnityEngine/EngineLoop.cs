@@ -26,7 +26,6 @@ namespace UnityEngine
 			Time.deltaTime = step * Time.timeScale;
 			Time.unscaledDeltaTime = step;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += step;
 			Time.realtimeSinceStartup += step;
 			Input.BeginFrame();
 
@@ -313,7 +312,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; } = EngineLoop.step;
 		/// <summary>Scaled time since the start, as in Unity: it stands still while timeScale is 0.</summary>
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;

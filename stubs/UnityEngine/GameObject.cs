@@ -86,16 +86,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> found = new List<T>();
-			foreach (Component c in components)
-			{
-				if (c is T) found.Add((T)(object)c);
-			}
-			return found.ToArray();
-		}
-
 		/// <summary>The object itself first, then its children depth first; inactive objects only when asked.</summary>
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
@@ -108,23 +98,6 @@ namespace UnityEngine
 				if (found != null) return found;
 			}
 			return default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			List<T> found = new List<T>();
-			CollectInChildren(found, includeInactive);
-			return found.ToArray();
-		}
-
-		void CollectInChildren<T>(List<T> found, bool includeInactive)
-		{
-			if (!includeInactive && !activeInHierarchy) return;
-			found.AddRange(GetComponents<T>());
-			foreach (Transform child in m_Transform.children)
-			{
-				child.gameObject.CollectInChildren(found, includeInactive);
-			}
 		}
 
 		/// <summary>The first active object with this name; a name with '/' is a path from a parent down.</summary>

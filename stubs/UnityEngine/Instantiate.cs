@@ -14,6 +14,7 @@ namespace UnityEngine
 
 		internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
 		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject;
 			if ((object)source == null && original is Component) source = ((Component)original).gameObject;
 			if ((object)source == null) return CloneAsset(original);

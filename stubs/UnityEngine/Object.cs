@@ -87,7 +87,7 @@ namespace UnityEngine
 			foreach (GameObject go in EngineLoop.LiveObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				if (type.IsAssignableFrom(typeof(GameObject)) && type != typeof(Object))
+				if (type == typeof(GameObject))
 				{
 					found.Add(go);
 					continue;
@@ -106,12 +106,6 @@ namespace UnityEngine
 			T[] result = new T[found.Length];
 			for (int i = 0; i < found.Length; i++) result[i] = (T)found[i];
 			return result;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			Object[] found = FindObjectsOfType(typeof(T));
-			return found.Length > 0 ? (T)found[0] : null;
 		}
 	}
 }

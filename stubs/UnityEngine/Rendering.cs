@@ -6,17 +6,13 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
-
-		public void Stop() { isPlaying = false; }
 	}
 
 	public sealed class Canvas : Behaviour
 	{
 		[SerializeField] bool m_OverrideSorting;
-		[SerializeField] int m_SortingOrder;
 
 		public bool overrideSorting { get { return m_OverrideSorting; } set { m_OverrideSorting = value; } }
-		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
 	}
 
 	/// <summary>Editor drawing; nothing is drawn here.</summary>

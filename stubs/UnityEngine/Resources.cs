@@ -34,7 +34,7 @@ namespace UnityEngine
 				string file = Path.Combine(System.AppContext.BaseDirectory, "Resources", path + ext);
 				if (File.Exists(file))
 				{
-					TextAsset text = new TextAsset(File.ReadAllText(file), File.ReadAllBytes(file));
+					TextAsset text = new TextAsset(File.ReadAllText(file));
 					text.name = Path.GetFileName(path);
 					texts[path] = text;
 					return text as T;

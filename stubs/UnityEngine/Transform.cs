@@ -17,9 +17,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Vector3 position { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Quaternion rotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
-		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 		public Vector3 eulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
@@ -70,17 +68,6 @@ namespace UnityEngine
 			}
 			return 0;
 		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			RemoveRef(m_Parent.children, this);
-			m_Parent.children.Insert(Mathf.Clamp(index, 0, m_Parent.children.Count), this);
-		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		/// <summary>A child by name, inactive ones too; "a/b" walks down a path.</summary>
 		public Transform Find(string n)

@@ -40,7 +40,7 @@ namespace UnityEngine.UI
 		/// <summary>Sizes the rectangle to the sprite's pixel size.</summary>
 		public void SetNativeSize()
 		{
-			if (m_Sprite != null) rectTransform.sizeDelta = m_Sprite.rect.size;
+			if (m_Sprite != null) rectTransform.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height);
 		}
 	}
 
@@ -49,8 +49,6 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_Interactable = true;
 
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-		public virtual bool IsInteractable() { return m_Interactable; }
 	}
 
 	public class Button : Selectable
@@ -99,16 +97,9 @@ namespace UnityEngine.UI
 
 		public void AddVert(UIVertex v) { vertices.Add(v); }
 
-		public void AddVert(Vector3 position, Color32 color)
-		{
-			vertices.Add(new UIVertex { position = position, color = color });
-		}
-
 		public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = vertices[i]; }
 
 		public void SetUIVertex(UIVertex vertex, int i) { vertices[i] = vertex; }
-
-		public void Clear() { vertices.Clear(); }
 	}
 
 	public abstract class BaseMeshEffect : UIBehaviour
@@ -118,24 +109,22 @@ namespace UnityEngine.UI
 		public abstract void ModifyMesh(VertexHelper vh);
 	}
 
-	public class Shadow : BaseMeshEffect
+	public class Outline : BaseMeshEffect
 	{
 		[SerializeField] Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
 		[SerializeField] Vector2 m_EffectDistance = new Vector2(1f, -1f);
 
 		public Color effectColor { get { return m_EffectColor; } set { m_EffectColor = value; } }
 
-		public Vector2 effectDistance { get { return m_EffectDistance; } set { m_EffectDistance = value; } }
-
-		/// <summary>Puts a copy of the vertices, moved by effectDistance and in effectColor, under the originals.</summary>
+		/// <summary>
+		/// Puts four copies of the vertices under the originals, moved toward each corner by the
+		/// effect distance and coloured in effectColor.
+		/// </summary>
 		public override void ModifyMesh(VertexHelper vh)
 		{
 			if (!IsActive()) return;
-			AddCopies(vh, new Vector2[] { m_EffectDistance });
-		}
-
-		internal void AddCopies(VertexHelper vh, Vector2[] offsets)
-		{
+			float dx = m_EffectDistance.x, dy = m_EffectDistance.y;
+			Vector2[] offsets = { new Vector2(dx, dy), new Vector2(dx, -dy), new Vector2(-dx, dy), new Vector2(-dx, -dy) };
 			List<UIVertex> original = new List<UIVertex>(vh.vertices);
 			vh.vertices.Clear();
 			foreach (Vector2 offset in offsets)
@@ -145,24 +134,13 @@ namespace UnityEngine.UI
 					UIVertex copy = v;
 					copy.position = v.position + (Vector3)offset;
 					Color c = m_EffectColor;
-					// The copy fades with the text it outlines.
+					// The outline fades with the text it surrounds.
 					c.a *= ((Color)v.color).a;
 					copy.color = c;
 					vh.vertices.Add(copy);
 				}
 			}
 			vh.vertices.AddRange(original);
-		}
-	}
-
-	public class Outline : Shadow
-	{
-		/// <summary>Four copies, one toward each corner.</summary>
-		public override void ModifyMesh(VertexHelper vh)
-		{
-			if (!IsActive()) return;
-			Vector2 d = effectDistance;
-			AddCopies(vh, new Vector2[] { new Vector2(d.x, d.y), new Vector2(d.x, -d.y), new Vector2(-d.x, d.y), new Vector2(-d.x, -d.y) });
 		}
 	}
 }
