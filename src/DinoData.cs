@@ -59,6 +59,7 @@ public sealed class DinoData
         {
             value.Value.currentAttack = 0;
             value.Value.currentSmash = 0;
+            value.Value.currentDefence = 0;
             value.Value.currentSkin = 0;
             // A fresh Unlock restores the default skin and motion lists as well.
             value.Value.unlock = new Dino.Unlock();
