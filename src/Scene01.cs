@@ -303,14 +303,14 @@ public class Scene01 : MonoBehaviour
 
 		while (true)
 		{
-			System.TimeSpan gap = System.DateTime.Now - GameData.singleton.SystemData.RewardTime;
-
 			// A RewardTime in the future, such as after the device clock moved back, is pulled to
 			// now so the wait restarts at 30 minutes.
 			if (System.DateTime.Now <= GameData.singleton.SystemData.RewardTime)
 			{
 				GameData.singleton.SystemData.RewardTime = System.DateTime.Now;
 			}
+
+			System.TimeSpan gap = System.DateTime.Now - GameData.singleton.SystemData.RewardTime;
 
 			if (minute30 > gap)
 			{

@@ -1,6 +1,7 @@
 // Test helper: the host example's setup with a save folder of the run's own, and the fresh start every test takes.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -51,7 +52,7 @@ public static class Play
 
     public static T Find<T>() where T : UnityEngine.Object
     {
-        return UnityEngine.Object.FindObjectOfType<T>();
+        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
     }
 
     public static SystemData System
