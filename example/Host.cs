@@ -127,14 +127,21 @@ public static class Host
 
     /// <summary>
     /// Runs _seconds of frames, as the time a player spends watching after a tap, and gives back the texts that
-    /// showed for a moment in it but are gone at its end (fading notices).
+    /// showed for a moment in the scene shown at its end but are gone by then (fading notices).
     /// </summary>
     public static List<string> Watch(float _seconds)
     {
         List<string> seen = new List<string>();
+        string scene = SceneManager.GetActiveScene().name;
         for (double time = 0; time < _seconds - 1e-6; time += EngineLoop.step)
         {
             EngineLoop.Frame();
+            // The screen a scene load left behind is not a notice.
+            if (scene != SceneManager.GetActiveScene().name)
+            {
+                scene = SceneManager.GetActiveScene().name;
+                seen.Clear();
+            }
             seen.AddRange(TextLines().Except(seen));
         }
         return seen.Except(TextLines()).ToList();

@@ -19,10 +19,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) { calls.Add(call); }
 
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-
-		public void RemoveAllListeners() { calls.Clear(); }
-
 		/// <summary>Calls a copy of the list, so listeners added or removed meanwhile wait for the next call.</summary>
 		public void Invoke()
 		{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine.PlayerPrefs): ints, floats and strings by key, kept in a file under persistentDataPath.
+// Stand-in for Unity's engine (UnityEngine.PlayerPrefs): ints by key, kept in a file under persistentDataPath.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -24,9 +24,7 @@ namespace UnityEngine
 					{
 						foreach (KeyValuePair<string, JToken> pair in JObject.Parse(File.ReadAllText(file)))
 						{
-							if (pair.Value.Type == JTokenType.Integer) values[pair.Key] = (int)pair.Value;
-							else if (pair.Value.Type == JTokenType.Float) values[pair.Key] = (float)pair.Value;
-							else values[pair.Key] = (string)pair.Value;
+							values[pair.Key] = (int)pair.Value;
 						}
 					}
 				}
@@ -53,23 +51,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 
 		/// <summary>Every change is written at once, so this only rewrites the file.</summary>
 		public static void Save()
