@@ -272,20 +272,18 @@ public class Gacha : MonoBehaviour
 
         // When locked dinos remain, a new dino is drawn with roughly 7% chance, e.g. a roll of 6.9
         // picks from bucket 0 and 7.1 picks from buckets 1-5. Once no dino is locked every draw
-        // comes from buckets 1-5.
+        // comes from buckets 1-5, and once only dinos are locked every draw comes from bucket 0.
         if (gachaAllList[0].Count != 0)
         {
             float percent = Random.Range(0f, 100f);
 
-            if (percent <= 7)
+            if (percent <= 7 || remainCount == gachaAllList[0].Count)
             {
                 gachaList = gachaAllList[0];
                 isDinoGacha = true;
             }
             else
             {
-                // If no story, skin or motion is locked while dinos still are, this merged list is
-                // empty and the index draw below has nothing to pick from.
                 for (int i = 1; i < gachaAllList.Length; i++)
                 {
                     gachaList.AddRange(gachaAllList[i]);

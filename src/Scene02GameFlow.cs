@@ -39,10 +39,11 @@ public class Scene02GameFlow : MonoBehaviour {
     }
 
     void Round () {
-        // The enemy's real move is drawn first, since GameInfo shows odds from the same roll.
+        // The enemy's real move is drawn first, since GameInfo shows odds from the same roll; the
+        // viewer opens before Set, as opening it greys the buttons that Set colours.
         sceneAI.SetAIActionPercent();
-        gameInfo.Set();
         gameInfo._Viewer(true);
+        gameInfo.Set();
         gameInfo.SelectImageAnimationStart();
 
         if (DataManager.GetBool(DataManager.boolData.EnemyActionCheat)) {

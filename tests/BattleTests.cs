@@ -56,6 +56,7 @@ public class BattleTests
 
         Play.Tap("GameInfo._ActionButton", 0.5f);
         Assert.True(info.buttons[0].interactable);
+        Assert.Equal(info.gameIcon.iconColor, info.buttonImages1.Select(i => i.color));
         Assert.Equal(10, data.GetHp(false));
 
         Turn(data, "AttackButton", 1, 0.1f);

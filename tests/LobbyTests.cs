@@ -352,6 +352,21 @@ public class LobbyTests
     }
 
     [Fact]
+    public void GachaDrawsALockedDinoWhenOnlyDinosAreLocked()
+    {
+        Play.Scene(GameConst.SCENE01);
+        Play.Tap("Scene01._Cheat_Unlock", 0.1f);
+        Data[5].unlock = new DinoData.Dino.Unlock();
+        UnityEngine.Random.InitState(3);
+        Play.System.DinoCoin = 3;
+        Play.Tap("Scene01._SceneButtonClick 0", 0.5f);
+        Play.Tap("Gacha._GachaButton", 5);
+
+        Assert.Equal(0, Play.System.DinoCoin);
+        Assert.True(Data[5].unlock.dino);
+    }
+
+    [Fact]
     public void UnlockCountSkipsLockedDinosItemsAndClassRankFollowsUnlocks()
     {
         Play.Scene(GameConst.SCENE01);
