@@ -1,6 +1,7 @@
 // Host example: the three scenes built in code as the scene files held them. Each is built under an inactive root,
 // wired, then activated, so the scripts wake with every field set.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -67,10 +68,23 @@ public static class Scenes
         return _colors;
     }
 
+    /// <summary>
+    /// A private serialized field, as the scene file holds it.
+    /// </summary>
+    private static void Serialized(object _target, string _field, object _value)
+    {
+        _target.GetType().GetField(_field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_target, _value);
+    }
+
     public static void Build00()
     {
         Begin(GameConst.SCENE00);
+        // The logo's sprite per language: blank placeholders that FillAll gives.
+        Host.Add<SelectImage>(Host.Ui<Image>("logo", canvas).gameObject);
         Host.Ui<Scene00>("Scene00", canvas);
+        SelectText startText = Host.Add<SelectText>(Host.Ui<Text>("startText", canvas).gameObject);
+        Serialized(startText, "en", "Tap to start");
+        Serialized(startText, "ko", "화면을 터치하세요");
         End();
     }
 
@@ -89,6 +103,8 @@ public static class Scenes
         scene01.aiActionCheatButtonText = Host.Ui<Text>("aiActionCheatButtonText", scene01.cheatObejct.transform);
         scene01.playerDamageCheatButtonText = Host.Ui<Text>("playerDamageCheatButtonText", scene01.cheatObejct.transform);
         scene01.enemyDamageCheatButtonText = Host.Ui<Text>("enemyDamageCheatButtonText", scene01.cheatObejct.transform);
+        // The option button's label, which no script sets.
+        Host.Add<LanguageEventListener>(Host.Ui<Text>("optionButtonText", canvas).gameObject).UI = Xml.UIElement.Option;
 
         GameServiceUI serviceUI = Host.Ui<GameServiceUI>("GameService", canvas);
         serviceUI.scene01 = scene01;

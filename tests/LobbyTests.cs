@@ -50,6 +50,7 @@ public class LobbyTests
     {
         Play.Scene(GameConst.SCENE00);
         Assert.Equal("v 1.0.0", Host.Text("versionText"));
+        Assert.Equal("Tap to start", Host.Text("startText"));
         Play.Tap("Buttons._Loading1 01");
         Assert.Equal(GameConst.SCENE01, SceneManager.GetActiveScene().name);
     }
@@ -160,6 +161,7 @@ public class LobbyTests
         Assert.Equal("X 1", Host.Text("dinoCoinText"));
         Assert.Equal(unlocked + 1, UnlockedFlags());
         Assert.StartsWith("New Dino", Host.Text("newDinoText"));
+        Assert.Equal((Color32)gacha.textGradient.m_color1, gacha.newDinoText.vertices[0].color);
         string name = Host.Text("dinoGachaText").Split('\n')[0];
         Assert.Contains(name, Xml.DinoName.Values);
 
@@ -294,10 +296,11 @@ public class LobbyTests
         Assert.Null(GameObject.Find("surrenderObject"));
 
         Play.Tap("Option._LanguageButton", 0.2f);
-        Assert.Equal(new[] { "옵션", "한국어", "디노 뽑기", "디노 배틀", "로그인" },
-            new[] { "optionText", "languageText", "gacha", "dinoBattle", "sign" }.Select(Host.Text));
+        Assert.Equal(new[] { "옵션", "한국어", "디노 뽑기", "디노 배틀", "로그인", "옵션" },
+            new[] { "optionText", "languageText", "gacha", "dinoBattle", "sign", "optionButtonText" }.Select(Host.Text));
         Play.Tap("Option._LanguageButton", 0.2f);
         Assert.Equal("Dino Gacha", Host.Text("gacha"));
+        Assert.Equal("Option", Host.Text("optionButtonText"));
         Assert.Equal("Sign in", Host.Text("sign"));
 
         Play.Tap("Option._CloseButton", 0.1f);

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -28,47 +30,29 @@ public class PartsTests
         return Host.Obj(_name, _parent.transform).AddComponent<T>();
     }
 
-    static void SetField(object _target, string _field, object _value)
-    {
-        _target.GetType().GetField(_field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_target, _value);
-    }
-
-    static Sprite Art(int _width)
-    {
-        return Sprite.Create(new Texture2D(_width, 8), new Rect(0, 0, _width, 8), new Vector2(0, 0));
-    }
-
     [Fact]
     public void LocalizedPartsPickTheLanguageAndListenersFollowIt()
     {
-        Play.Scene(GameConst.SCENE01);
+        Play.Scene(GameConst.SCENE00);
         LanguageUtil.Language = SystemLanguage.Korean;
-        GameObject parent = Parent("Parts");
-        Text listened = Part<Text>(parent, "listened");
-        LanguageEventListener listener = listened.gameObject.AddComponent<LanguageEventListener>();
-        listener.dinoName = Xml.DinoNameElement.Dino1;
-        listener.UI = Xml.UIElement.Gacha;
-        Text selected = Part<Text>(parent, "selected");
-        SelectText select = selected.gameObject.AddComponent<SelectText>();
-        SetField(select, "en", "Hello");
-        SetField(select, "ko", "안녕");
-        SetField(select, "_KrFontSize", 40);
-        Image image = Part<Image>(parent, "image");
-        SelectImage pick = image.gameObject.AddComponent<SelectImage>();
-        pick.en = Art(8);
-        pick.ko = Art(16);
-        parent.SetActive(true);
-        EngineLoop.Frame();
-
-        Assert.Equal("뽑기", listened.text);
-        Assert.Equal(("안녕", 40), (selected.text, selected.fontSize));
-        Assert.Same(pick.ko, image.sprite);
-        Assert.Equal(16, image.rectTransform.sizeDelta.x);
-
+        SceneManager.LoadScene(GameConst.SCENE00);
+        EngineLoop.Run(0.1f);
+        SelectImage logo = Play.Find<SelectImage>();
+        Assert.Same(logo.ko, logo.GetComponent<Image>().sprite);
+        Assert.Equal("화면을 터치하세요", Host.Text("startText"));
         LanguageUtil.Language = SystemLanguage.English;
         EventManager.TriggerEvent(EventManager.Events.LanguageEvent);
-        Assert.Equal("Gacha", listened.text);
-        Assert.Equal("안녕", selected.text);
+        Assert.Equal("화면을 터치하세요", Host.Text("startText"));
+
+        SceneManager.LoadScene(GameConst.SCENE01);
+        EngineLoop.Run(0.1f);
+        LanguageEventListener listener = Play.Find<LanguageEventListener>();
+        listener.dinoName = Xml.DinoNameElement.Dino1;
+        EventManager.TriggerEvent(EventManager.Events.LanguageEvent);
+        Assert.Equal("Option", Host.Text("optionButtonText"));
+        listener.UI = Xml.UIElement.None;
+        EventManager.TriggerEvent(EventManager.Events.LanguageEvent);
+        Assert.Equal("Fryrigrail", Host.Text("optionButtonText"));
 
         LanguageUtil.Language = SystemLanguage.Japanese;
         Assert.Equal("en", LanguageUtil.SelectString("en", "ko"));
@@ -76,42 +60,27 @@ public class PartsTests
         Assert.Equal(Application.systemLanguage, LanguageUtil.Language);
     }
 
-    static Color32[] Tint(UITextGradient _gradient)
-    {
-        VertexHelper quad = new VertexHelper();
-        for (int i = 0; i < 4; i++)
-        {
-            quad.AddVert(new UIVertex { color = new Color32(255, 255, 255, 255) });
-        }
-        _gradient.ModifyMesh(quad);
-        Color32[] colors = new Color32[4];
-        UIVertex vertex = default(UIVertex);
-        for (int i = 0; i < 4; i++)
-        {
-            quad.PopulateUIVertex(ref vertex, i);
-            colors[i] = vertex.color;
-        }
-        return colors;
-    }
-
     [Fact]
-    public void TextGradientTintsAQuadAlongItsAngle()
+    public void TextGradientTintsEachGlyphQuadAlongItsAngleWhenTheTextRebuilds()
     {
         Play.Scene(GameConst.SCENE01);
         GameObject parent = Parent("Gradient");
-        Part<Text>(parent, "gradientText");
-        UITextGradient gradient = parent.GetComponentInChildren<Text>(true).gameObject.AddComponent<UITextGradient>();
+        Text text = Part<Text>(parent, "gradientText");
+        UITextGradient gradient = text.gameObject.AddComponent<UITextGradient>();
         gradient.m_color1 = Color.red;
         gradient.m_color2 = Color.blue;
         parent.SetActive(true);
 
         Color32 red = Color.red, blue = Color.blue;
-        // Vertices: top-left, top-right, bottom-right, bottom-left.
-        Assert.Equal(new[] { red, red, blue, blue }, Tint(gradient));
+        // Vertices: top-left, top-right, bottom-right, bottom-left, for each character but the space.
+        text.text = "A b";
+        Assert.Equal(new[] { red, red, blue, blue, red, red, blue, blue }, text.vertices.Select(v => v.color));
         gradient.m_angle = 180;
-        Assert.Equal(new[] { blue, blue, red, red }, Tint(gradient));
+        text.text = "A";
+        Assert.Equal(new[] { blue, blue, red, red }, text.vertices.Select(v => v.color));
         gradient.m_angle = 90;
-        Assert.Equal(new[] { red, blue, blue, red }, Tint(gradient));
+        text.color = Color.white;
+        Assert.Equal(new[] { red, blue, blue, red }, text.vertices.Select(v => v.color));
     }
 
     [Fact]

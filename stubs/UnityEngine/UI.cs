@@ -21,10 +21,50 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] string m_Text = "";
 		[SerializeField] int m_FontSize = 14;
+		List<UIVertex> m_Vertices = new List<UIVertex>();
 
-		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; Rebuild(); } }
+
+		public override Color color { get { return base.color; } set { base.color = value; Rebuild(); } }
 
 		public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
+
+		/// <summary>The mesh of the last rebuild, after the mesh effects: nothing draws it.</summary>
+		public List<UIVertex> vertices { get { return m_Vertices; } }
+
+		void OnEnable()
+		{
+			Rebuild();
+		}
+
+		/// <summary>
+		/// While active: one quad per visible character (top-left, top-right, bottom-right, bottom-left, a font size
+		/// wide and high, lines going down), in the text's colour, then ModifyMesh of each enabled mesh effect on
+		/// this object in order.
+		/// </summary>
+		void Rebuild()
+		{
+			if (!IsActive()) return;
+			VertexHelper vh = new VertexHelper();
+			float x = 0, y = 0, size = m_FontSize;
+			foreach (char c in m_Text)
+			{
+				if (c == '\n') { x = 0; y -= size; continue; }
+				if (!char.IsWhiteSpace(c))
+				{
+					foreach (Vector2 corner in new[] { new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0), new Vector2(0, 0) })
+					{
+						vh.AddVert(new UIVertex { position = new Vector3(x + corner.x * size, y + (corner.y - 1) * size, 0), color = color });
+					}
+				}
+				x += size;
+			}
+			foreach (Component effect in gameObject.components)
+			{
+				if (effect is BaseMeshEffect && ((BaseMeshEffect)effect).enabled) ((BaseMeshEffect)effect).ModifyMesh(vh);
+			}
+			m_Vertices = vh.vertices;
+		}
 	}
 
 	public class Image : MaskableGraphic
