@@ -145,10 +145,10 @@ public class AdManager : Singleton<AdManager> {
 
         interstitial.OnAdClosed += new EventHandler<EventArgs>(
             (sender, args) => {
-                // The close action stays stored after it runs, so a later ShowInterstitial with a
-                // null action runs it again.
+                // The close action runs once; a later ShowInterstitial with a null action runs none.
                 if (interstitialCloseAction != null)
                     interstitialCloseAction();
+                interstitialCloseAction = null;
                 // The same instance is reloaded right away so the next ShowInterstitial finds an
                 // ad ready.
                 interstitial.LoadAd(CreateAdRequest());

@@ -21,7 +21,7 @@ public class Buttons : MonoBehaviour
 
     public void _OptionActive(bool _active)
     {
-        Option._OptionActive(true);
+        Option._OptionActive(_active);
     }
 
     public void _GoToScene(string _Scene)

@@ -99,9 +99,11 @@ public class GPGSCloud : MonoBehaviour
 
     /// <summary>
     /// Shows the platform picker for one slot; picking the new-save entry saves, picking an
-    /// existing slot loads it.
+    /// existing slot loads it. Its outcome reaches no callback.
     /// </summary>
     static public void CloudUIShow() {  try {
+        // The picker has no caller to answer, so an earlier request's callback hears nothing of it.
+        cloudCallback = delegate { };
         uint maxNumToDisplay = 1;
         bool _allowDelete = true;
         bool _allowReadOnly = true;
@@ -114,9 +116,8 @@ public class GPGSCloud : MonoBehaviour
 
     } catch {   cloudCallback(CallbackState.DataOpenFail);   print("__3__"); }}
     static void OnSavedGameSelected(SelectUIStatus _status, ISavedGameMetadata _game) { try {
-        // Read before the status switch, so a null _game throws into the catch and reports
-        // DataOpenFail, even when the user only closed the UI.
-        string fileName = _game.Filename;       
+        // A closed picker hands no metadata, so there is no file name to read.
+        string fileName = _game?.Filename;       
 
         Debug.Log("OnSavedGameSelected : " + _status);
 

@@ -48,7 +48,8 @@ public class InfoContainer : MonoBehaviour
     }
 
     /// <summary>
-    /// Steps the bar 0.2 per wait toward the current hp, then snaps to hp rounded to one decimal.
+    /// Steps the bar 0.2 per wait toward the current hp, then, within one step of it, snaps to hp
+    /// rounded to one decimal.
     /// For example, hp 7.46 becomes 74.6, rounds to 75, and shows 7.5.
     /// </summary>
     IEnumerator IESetHp(bool _player)
@@ -72,7 +73,7 @@ public class InfoContainer : MonoBehaviour
                 hpBar.value += 0.2f;
             }
 
-            if(Mathf.Abs(compareHp) < 0.1f)
+            if(Mathf.Abs(compareHp) < 0.2f)
             {
                 float round = sceneData.dinoList[player].hp * 10;
                 round = Mathf.Round(round);

@@ -25,14 +25,15 @@ public class NetworkLoadingManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reports failure after 5 seconds, then waits one second before stopping the check.
+	/// Reports failure after 5 seconds and stops the check, so it answers once, then waits one
+	/// second before stopping the spinner.
 	/// </summary>
 	IEnumerator IELoadingTimeOut()
 	{
 		yield return new WaitForSecondsRealtime(5);
 		action(false);
-		yield return new WaitForSecondsRealtime(1);
 		StopCoroutine(loading);
+		yield return new WaitForSecondsRealtime(1);
 		LoadingAnimation.instance.Stop();
 	}
 }

@@ -13,9 +13,10 @@ public class ResourceBanner : MonoBehaviour
 
     private void OnEnable()
     {
-        // The listener is added while the banner is active, so a coin change raised while it is
-        // hidden is picked up by Start or by the next SetResource call.
+        // The listener is added while the banner is active, so a coin change raised while it was
+        // hidden is shown now.
         EventManager.AddListening(EventManager.Events.SetResource, SetResource);
+        SetResource();
     }
 
     private void OnDisable()

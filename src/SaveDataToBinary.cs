@@ -70,6 +70,8 @@ public sealed class DataIO
         {
             //건드리면 안될 내부 오류, 밖으로 던지지 않는다.
             data = new T();
+            // The corrupt bytes go, so the defaults are written from the start.
+            file.SetLength(0);
             FileSave(file, JsonUtility.ToJson(data));
         }
         finally
@@ -137,17 +139,18 @@ public sealed class DataIO
 [Serializable]
 public sealed class DataToBinary
 {
+    // Kept as ticks: the JSON serializer skips TimeSpan and DateTime fields.
     [SerializeField]
-    TimeSpan playingTime;
+    long playingTime;
 
     [SerializeField]
-    DateTime loadedTime;
+    long loadedTime;
     
 
     public DataToBinary()
     {
-        playingTime = new TimeSpan();
-        loadedTime = DateTime.Now;
+        playingTime = new TimeSpan().Ticks;
+        loadedTime = DateTime.Now.Ticks;
     }
 
     public TimeSpan totalPlayingTime
@@ -156,8 +159,8 @@ public sealed class DataToBinary
         {
             // Stored playing time plus time since loadedTime. With 2 h stored and a load 30 min
             // ago, the result is 2 h 30 min.
-            TimeSpan temp = DateTime.Now.Subtract(loadedTime);
-            return playingTime.Add(temp);
+            TimeSpan temp = DateTime.Now.Subtract(new DateTime(loadedTime));
+            return new TimeSpan(playingTime).Add(temp);
         }
     }
 

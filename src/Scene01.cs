@@ -128,7 +128,7 @@ public class Scene01 : MonoBehaviour
 			},
 			() =>
 			{
-				this.titleImage.sprite = titleEn;
+				this.titleImage.sprite = titleJa;
 			},
 			() =>
 			{

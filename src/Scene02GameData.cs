@@ -41,13 +41,14 @@ public class Scene02GameData : MonoBehaviour {
         indexList[0] = Singleton<GameData>.singleton.SystemData.playerIndex;
         indexList[1] = Singleton<GameData>.singleton.SystemData.enemyIndex;
 
-        // If player and enemy share an index, only numberList[0] is set by this loop.
+        // Both sides are looked up on their own, so a shared index sets both numbers.
         Dictionary<int, DinoSetting.Dino>.Enumerator e = setting.GetEnumerator();
         while (e.MoveNext()) {
             var current = e.Current;
             if (current.Value.index == indexList[0]) {
                 numberList[0] = current.Key;
-            } else if (current.Value.index == indexList[1]) {
+            }
+            if (current.Value.index == indexList[1]) {
                 numberList[1] = current.Key;
             }
         }

@@ -67,7 +67,7 @@ static object _lock = new object();
     public static T singleton {
 		get
         {
-            // Once any instance of this T has run OnDestroy, the getter returns null for the rest
+            // Once the instance handed out has run OnDestroy, the getter returns null for the rest
             // of the run.
             if (applicationIsQuitting)
             {
@@ -122,7 +122,9 @@ static object _lock = new object();
     public virtual void OnDestroy()
     {
         // クイットと同時にアクセスしない
-        applicationIsQuitting = true;
+        // Only the instance handed out counts; a destroyed duplicate leaves access open.
+        if (_singleton.Count > 0 && _singleton[0] == this)
+            applicationIsQuitting = true;
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public sealed class SystemConst
     public const string MELVOLIN_LINK_W_EN = "http://en.portal.example/";
     public const string MELVOLIN_LINK_M_EN = "http://m.portal.example/?lang=en";
 
-    public const string MELVOLIN_DOWNLOAD_LINK = "http://m.portal.example/detail.html?game_id" + GOM_NUM;
+    public const string MELVOLIN_DOWNLOAD_LINK = "http://m.portal.example/detail.html?game_id=" + GOM_NUM;
 
     /// <summary>
     /// These prefixes take the package id appended directly after "id=".

@@ -65,11 +65,13 @@ public sealed class Util : Singleton<Util> {
     /// </summary>
     public byte[] GetScreenshot()
     {
-        Texture2D tex = new Texture2D(1024, 700);
+        Texture2D tex = new Texture2D(Screen.width, Screen.width * 700 / 1024);
 
-        tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.width/1024*700), 0, 0);
+        tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.width * 700 / 1024), 0, 0);
 
-        return tex.EncodeToPNG();
+        byte[] png = tex.EncodeToPNG();
+        Destroy(tex);
+        return png;
     }
 
 

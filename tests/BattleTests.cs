@@ -69,6 +69,14 @@ public class BattleTests
         Assert.Equal(Color.yellow, enemy.hpBarImage.color);
         Assert.Equal(Color.blue, data.sceneUI.playerInfoContainer.hpBarImage.color);
         Assert.True(info.buttons[0].interactable);
+        // A bar a tenth off the hp settles on it.
+        data.dinoList[1].hp = 1.5f;
+        enemy.SetHp(false);
+        EngineLoop.Run(1);
+        data.dinoList[1].hp = 1.4f;
+        enemy.SetHp(false);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(1.4f, enemy.hpBar.value, 3);
 
         data = Battle(DataManager.boolData.EnemyActionCheat, DataManager.boolData.PlayerDamageCheat, DataManager.boolData.EnemyDamageCheat);
         Assert.Equal("ASD".Substring(data.actionNum[1], 1), Host.Text("cheatText"));
@@ -76,6 +84,11 @@ public class BattleTests
         Turn(data, "PowerAttackButton", 2, 4.6f);
         Assert.True(Plays(data.dinoList[1], SpineController.motion.BF_defeat));
         Assert.Equal(Color.red, data.sceneUI.enemyInfoContainer.hpBarImage.color);
+
+        // The same dino on both sides: each side looks up its own number.
+        Play.Scene(GameConst.SCENE02);
+        data = Play.Find<Scene02GameData>();
+        Assert.Equal(data.numberList[0], data.numberList[1]);
     }
 
     [Fact]

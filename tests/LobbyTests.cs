@@ -305,6 +305,9 @@ public class LobbyTests
 
         Play.Tap("Option._CloseButton", 0.1f);
         Assert.Null(GameObject.Find("Option(Clone)"));
+        Play.Tap("Buttons._OptionActive True", 0.1f);
+        Play.Tap("Buttons._OptionActive False", 0.1f);
+        Assert.Null(GameObject.Find("Option(Clone)"));
     }
 
     [Fact]

@@ -174,8 +174,17 @@ public class PartsTests
         typeof(GizmoPivot).GetMethod("OnDrawGizmos", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pivot, null);
         Assert.Equal(Color.cyan, Gizmos.color);
 
+        // The capture is screen-wide at 1024:700; a destroyed copy of the singleton leaves it reachable.
+        byte[] png = Util.singleton.GetScreenshot();
+        Assert.Equal((Screen.width, Screen.width * 700 / 1024), (png[18] << 8 | png[19], png[22] << 8 | png[23]));
+        UnityEngine.Object.Destroy(Host.Obj("Util copy", null).AddComponent<Util>());
+        EngineLoop.Frame();
+        Assert.NotNull(Util.singleton);
+
         TimeSpan second = TimeSpan.FromSeconds(1);
-        Assert.InRange(DataToBinary.FromBytes(new DataToBinary().ToBytes()).totalPlayingTime, TimeSpan.Zero, second);
+        byte[] played = new DataToBinary().ToBytes();
+        System.Threading.Thread.Sleep(50);
+        Assert.InRange(DataToBinary.FromBytes(played).totalPlayingTime, TimeSpan.FromMilliseconds(50), second);
         Assert.InRange(new GPGSSaveData().totalPlayingTime, TimeSpan.Zero, second);
     }
 }

@@ -127,7 +127,7 @@ public class SystemTests
         AdManager.singleton.ShowInterstitial(null);
         Assert.Equal(1, closed);
         EngineLoop.Run(3.1f);
-        AdManager.singleton.ShowInterstitial(null);
+        AdManager.singleton.ShowInterstitial(() => closed++);
         Assert.Equal(2, closed);
     }
 
@@ -316,8 +316,15 @@ public class SystemTests
         Play.Scene(GameConst.SCENE01);
         List<GPGSCloud.CallbackState> states = new List<GPGSCloud.CallbackState>();
         GameService.CloudSave(states.Add);
+        GameService.CloudUIShow();
         GameService.SignIn(success => { });
         ClearCloud();
+        StringWriter log = new StringWriter();
+        TextWriter error = Console.Error;
+        Console.SetError(log);
+        GameService.CloudUIShow();
+        Console.SetError(error);
+        Assert.Contains("OnSavedGameSelected : UserClosedUI", log.ToString());
         GameService.CloudLoad(states.Add);
 
         Play.System.DinoCoin = 42;
