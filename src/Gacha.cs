@@ -112,9 +112,9 @@ public class Gacha : MonoBehaviour
     private void GachaButtonCheck()
     {
         int remain = 0;
-        foreach(List<List<int>> _list in gachaAllList)
+        foreach(List<List<int>> list in gachaAllList)
         {
-            remain += _list.Count;
+            remain += list.Count;
         }
 
         if(remain == 0)
@@ -187,22 +187,22 @@ public class Gacha : MonoBehaviour
 
         // Enabled buttons are drawn at full alpha and disabled ones at 0.6 alpha with a darker,
         // translucent outline.
-        Color tempColor = _set ? new Color(1f, 1f, 1f, 1f) : new Color(1f, 1f, 1f, 0.6f);
-        Color32 tempColor32 = _set ? new Color32(78, 76, 74, 255) : new Color32(53, 52, 51, 160);
+        Color color = _set ? new Color(1f, 1f, 1f, 1f) : new Color(1f, 1f, 1f, 0.6f);
+        Color32 outlineColor = _set ? new Color32(78, 76, 74, 255) : new Color32(53, 52, 51, 160);
 
         foreach (Image image in buttonImage)
         {
-            image.color = tempColor;
+            image.color = color;
         }
 
         foreach(Text text in buttonTexts)
         {
-            text.color = tempColor;
+            text.color = color;
         }
 
         foreach(Outline outline in buttonOutlines)
         {
-            outline.effectColor = tempColor32;
+            outline.effectColor = outlineColor;
         }
     }
 
@@ -259,9 +259,9 @@ public class Gacha : MonoBehaviour
 
         int remainCount = 0;
 
-        foreach (List<List<int>> _list in gachaAllList)
+        foreach (List<List<int>> list in gachaAllList)
         {
-            remainCount += _list.Count;
+            remainCount += list.Count;
         }
 
         if(remainCount == 0)
@@ -277,7 +277,7 @@ public class Gacha : MonoBehaviour
         {
             float percent = Random.Range(0f, 100f);
 
-            if (percent <= 7 || remainCount == gachaAllList[0].Count)
+            if (percent <= GameConst.DINO_GACHA_PERCENT || remainCount == gachaAllList[0].Count)
             {
                 gachaList = gachaAllList[0];
                 isDinoGacha = true;
@@ -423,10 +423,9 @@ public class Gacha : MonoBehaviour
     {
         // The prefab is chosen through the setting's index, not the dino key. The Canvas override
         // keeps the spawned dino sorted on its own layer.
-        GameObject temp = Instantiate(publicData.spineUI[setting[gachaDinoNumber].index], dinoPosition);
-        Canvas tempCanvas = temp.GetComponent<Canvas>();
-        tempCanvas.overrideSorting = true;
-        spine = temp.GetComponent<SpineController>();
+        GameObject dinoObject = Instantiate(publicData.spineUI[setting[gachaDinoNumber].index], dinoPosition);
+        dinoObject.GetComponent<Canvas>().overrideSorting = true;
+        spine = dinoObject.GetComponent<SpineController>();
     }
 
     private void GachaExecute()
@@ -542,9 +541,7 @@ public class Gacha : MonoBehaviour
     {
         GachaRun();
 
-        GameObject tempObj = Instantiate(eggPrefab, eggPosition);
-
-        GachaEgg egg = tempObj.GetComponent<GachaEgg>();
+        GachaEgg egg = Instantiate(eggPrefab, eggPosition).GetComponent<GachaEgg>();
 
         if (isDinoGacha)
         {
@@ -654,19 +651,19 @@ public class Gacha : MonoBehaviour
     /// </summary>
     private List<List<int>>[] GetLockItem()
     {
-        List<List<int>>[] _dinoAll = new List<List<int>>[6] { new List<List<int>>(), new List<List<int>>(), new List<List<int>>(), new List<List<int>>(), new List<List<int>>(), new List<List<int>>() };
+        List<List<int>>[] lockItems = new List<List<int>>[6] { new List<List<int>>(), new List<List<int>>(), new List<List<int>>(), new List<List<int>>(), new List<List<int>>(), new List<List<int>>() };
         foreach (var dino in data)
         {
             var unlock = dino.Value.unlock;
             if (unlock.dino == false)
             {
-                _dinoAll[0].Add(new List<int> { 0, dino.Key, 0, 0 });
+                lockItems[0].Add(new List<int> { 0, dino.Key, 0, 0 });
                 continue;
             }
 
             if (unlock.story == false)
             {
-                _dinoAll[1].Add(new List<int> { 1, dino.Key, 0, 0 });
+                lockItems[1].Add(new List<int> { 1, dino.Key, 0, 0 });
             }
 
             // A skin counts only where the setting marks it as used. A locked skin goes to bucket
@@ -676,7 +673,7 @@ public class Gacha : MonoBehaviour
             {
                 if ((unlock.skin[skin] == false) && (setting[dino.Key].useSkin[skin] == true))
                 {
-                    _dinoAll[2].Add(new List<int> { 2, dino.Key, skin, 0 });
+                    lockItems[2].Add(new List<int> { 2, dino.Key, skin, 0 });
                     continue;
                 }
                 else if (unlock.skin[skin] == true && setting[dino.Key].useSkin[skin] == true)
@@ -687,7 +684,7 @@ public class Gacha : MonoBehaviour
                         {
                             if (motion < 3)
                             {
-                                _dinoAll[3].Add(new List<int> { 3, dino.Key, skin, motion });
+                                lockItems[3].Add(new List<int> { 3, dino.Key, skin, motion });
                             }
                             else if (motion < 5)
                             {
@@ -698,17 +695,17 @@ public class Gacha : MonoBehaviour
                                 {
                                     if (skin == 0 && setting[dino.Key].useAtk5)
                                     {
-                                        _dinoAll[4].Add(new List<int> { 4, dino.Key, skin, motion });
+                                        lockItems[4].Add(new List<int> { 4, dino.Key, skin, motion });
                                     }
                                 }
                                 else
                                 {
-                                    _dinoAll[4].Add(new List<int> { 4, dino.Key, skin, motion });
+                                    lockItems[4].Add(new List<int> { 4, dino.Key, skin, motion });
                                 }
                             }
                             else if (motion < 7)
                             {
-                                _dinoAll[5].Add(new List<int> { 5, dino.Key, skin, motion });
+                                lockItems[5].Add(new List<int> { 5, dino.Key, skin, motion });
                             }
                         }
                     }
@@ -716,6 +713,6 @@ public class Gacha : MonoBehaviour
             }
         }
 
-        return _dinoAll;
+        return lockItems;
     }
 }
