@@ -108,19 +108,17 @@ public class BattleSelect : MonoBehaviour
 		// 처음 다이노 카드 뷰 생성
 		foreach (KeyValuePair<int, DinoSetting.Dino> kvp in setting)
 		{
-			GameObject temp = Instantiate(cardPrefab, content);
+			DinoCard card = Instantiate(cardPrefab, content).GetComponent<DinoCard>();
 
-			DinoCard temp2 = temp.GetComponent<DinoCard>();
+			card.index = kvp.Value.index;
+			card.number = kvp.Key;
+			card.function = 1;
 
-			temp2.index = kvp.Value.index;
-			temp2.number = kvp.Key;
-			temp2.function = 1;
+			card.battleSelect = this;
+			card.publicData = publicData;
 
-			temp2.battleSelect = this;
-			temp2.publicData = publicData;
-
-			temp2.SetIllust();
-			cardList.Add(temp2);
+			card.SetIllust();
+			cardList.Add(card);
 
 			// Cards are listed in the iteration order of setting, and the page view uses this
 			// list.
@@ -187,8 +185,7 @@ public class BattleSelect : MonoBehaviour
 		if (playerNumber == 13) playerSpinePostion.localScale = new Vector2(0.25f, 0.25f);
 		else playerSpinePostion.localScale = new Vector2(0.4f, 0.4f);
 
-		GameObject new1 = Instantiate(publicData.spineUI[playerIndex], playerSpinePostion);
-		this.Spine[0] = new1.GetComponent<SpineController>();
+		this.Spine[0] = Instantiate(publicData.spineUI[playerIndex], playerSpinePostion).GetComponent<SpineController>();
 
 		this.SetSkin(true);
 	}
@@ -207,8 +204,7 @@ public class BattleSelect : MonoBehaviour
 		// earlier reference.
 		if (playerIndex != enemyIndex)
 		{
-			GameObject new1 = Instantiate(publicData.spineUI[enemyIndex], enemySpinePostion);
-			this.Spine[1] = new1.GetComponent<SpineController>();
+			this.Spine[1] = Instantiate(publicData.spineUI[enemyIndex], enemySpinePostion).GetComponent<SpineController>();
 
 			this.SetSkin(false);
 		}
@@ -245,8 +241,8 @@ public class BattleSelect : MonoBehaviour
 		{
 			// Cards are reached by save-data index, which assumes cardList order matches index
 			// order.
-			cardList[i].playerSelect = (playerIndex == i) ? true : false;
-			cardList[i].enemySelect = (enemyIndex == i) ? true : false;
+			cardList[i].playerSelect = playerIndex == i;
+			cardList[i].enemySelect = enemyIndex == i;
 			cardList[i].CardUpdate();
 		}
 	}
@@ -303,12 +299,6 @@ public class BattleSelect : MonoBehaviour
 		List<int> randomEnemySmashList = new List<int>();
 		List<int> randomEnemyDefenceList = new List<int>();
 		List<int> randomEnemySkinList = new List<int>();
-
-		randomEnemyDinoNumberList.Clear();
-		randomEnemyAttackList.Clear();
-		randomEnemySmashList.Clear();
-		randomEnemyDefenceList.Clear();
-		randomEnemySkinList.Clear();
 
 		// 공룡 선택
 		foreach (KeyValuePair<int, DinoData.Dino> kvp in data)
@@ -389,14 +379,14 @@ public class BattleSelect : MonoBehaviour
 		int viewCount = viewCardIndexList.Count;
 
 		// 카드 모두 비활성화
-		for (int _pageindex = 0; _pageindex < data.Count; _pageindex++)
-			cardList[_pageindex].gameObject.SetActive(false);
+		for (int i = 0; i < data.Count; i++)
+			cardList[i].gameObject.SetActive(false);
 
-		for (int _pageindex = viewStartIndex; _pageindex < viewEndIndex; _pageindex++)
+		for (int i = viewStartIndex; i < viewEndIndex; i++)
 		{
-			if (_pageindex < viewCount)
+			if (i < viewCount)
 			{
-				int cardIndex = viewCardIndexList[_pageindex];
+				int cardIndex = viewCardIndexList[i];
 
 				cardList[cardIndex].gameObject.SetActive(true);
 			}
@@ -409,17 +399,17 @@ public class BattleSelect : MonoBehaviour
 		// For example, 20 cards need 2 pages. At most 4 page buttons are handled.
 		int pageMaxCount = Mathf.CeilToInt(viewCardIndexList.Count / (float)PAGE_MAX_COUNT);
 
-		for (int _pageindex = 0; _pageindex < 4; _pageindex++)
+		for (int page = 0; page < 4; page++)
 		{
-			if (_pageindex < pageMaxCount)
+			if (page < pageMaxCount)
 			{
-				pageButtonImages[_pageindex].gameObject.SetActive(true);
-				pageButtonImages[_pageindex].sprite = (pageIndex == _pageindex ? pageButtonSprites[0] : pageButtonSprites[1]);
+				pageButtonImages[page].gameObject.SetActive(true);
+				pageButtonImages[page].sprite = (pageIndex == page ? pageButtonSprites[0] : pageButtonSprites[1]);
 			}
 
 			else
 			{
-				pageButtonImages[_pageindex].gameObject.SetActive(false);
+				pageButtonImages[page].gameObject.SetActive(false);
 			}
 		}
 	}

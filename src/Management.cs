@@ -91,20 +91,18 @@ public class Management : MonoBehaviour
 	{
 		foreach (KeyValuePair<int, DinoSetting.Dino> kvp in setting)
 		{
-			GameObject temp = Instantiate(cardPrefab, content);
+			DinoCard card = Instantiate(cardPrefab, content).GetComponent<DinoCard>();
 
-			DinoCard temp2 = temp.GetComponent<DinoCard>();
+			card.index = kvp.Value.index;
+			card.number = kvp.Key;
+			card.function = 0;
+			card.newUpdateDino = System.Array.IndexOf(GameConst.NEW_UPDATE_DINO_NUMBERS, kvp.Key) != -1;
 
-			temp2.index = kvp.Value.index;
-			temp2.number = kvp.Key;
-			temp2.function = 0;
-			temp2.newUpdateDino = System.Array.IndexOf(GameConst.NEW_UPDATE_DINO_NUMBERS, kvp.Key) != -1;
+			card.management = this;
+			card.publicData = publicData;
 
-			temp2.management = this;
-			temp2.publicData = publicData;
-
-			temp2.SetIllust();
-			cardList.Add(temp2);
+			card.SetIllust();
+			cardList.Add(card);
 		}
 	}
 
