@@ -113,7 +113,7 @@ public class BuyQuestion : MonoBehaviour {
         {
             case 0:
                 infoText.text = Xml.GetXmlString(Xml.UIElement.BuyDino);
-                price = 20;
+                price = GameConst.PRICE_DINO;
                 break;
             case 1:
                 infoText.text = Xml.GetXmlString(Xml.UIElement.BuyStory);
@@ -121,11 +121,11 @@ public class BuyQuestion : MonoBehaviour {
                 break;
             case 2:
                 infoText.text = Xml.GetXmlString(Xml.UIElement.BuySkin);
-                price = 10;
+                price = GameConst.PRICE_SKIN;
                 break;
             case 3:
                 infoText.text = Xml.GetXmlString(Xml.UIElement.BuyMotion);
-                price = 6;
+                price = GameConst.PRICE_MOTION;
                 break;
         }
         priceText.text = Xml.GetXmlString(Xml.ResourceElement.Price) + " : ";
