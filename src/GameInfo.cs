@@ -87,13 +87,13 @@ public class GameInfo : MonoBehaviour {
         string str = string.Empty;
         switch (actionNum) {
             case 0:
-                str = Xml.GetXmlString<Xml.BattleElement>(Xml.BattleElement.Attack);
+                str = Xml.GetXmlString(Xml.BattleElement.Attack);
                 break;
             case 1:
-                str = Xml.GetXmlString<Xml.BattleElement>(Xml.BattleElement.Smash);
+                str = Xml.GetXmlString(Xml.BattleElement.Smash);
                 break;
             case 2:
-                str = Xml.GetXmlString<Xml.BattleElement>(Xml.BattleElement.Defence);
+                str = Xml.GetXmlString(Xml.BattleElement.Defence);
                 break;
         }
         aiActionText.text = str;

@@ -65,9 +65,9 @@ public class ResultWindow : MonoBehaviour {
                 } else {
                     print("reward_Error");
                     if (gameResult) {
-                        Alert.instance.Execute(Xml.GetXmlString<Xml.ResourceElement>(Xml.ResourceElement.RewardFail2), false, 32);
+                        Alert.instance.Execute(Xml.GetXmlString(Xml.ResourceElement.RewardFail2), false, 32);
                     } else {
-                        Alert.instance.Execute(Xml.GetXmlString<Xml.ResourceElement>(Xml.ResourceElement.RewardFail3), false, 32);
+                        Alert.instance.Execute(Xml.GetXmlString(Xml.ResourceElement.RewardFail3), false, 32);
                     }
                 }
             });
@@ -105,14 +105,14 @@ public class ResultWindow : MonoBehaviour {
             Singleton<SoundManager>.singleton.SEPlay(audioClipViectory);
             // Range with int bounds excludes the max, giving 1, 2 or 3 coins.
             dinoCoinValue = UnityEngine.Random.Range(1, 4);
-            resultText.text = Xml.GetXmlString<Xml.BattleElement>(Xml.BattleElement.Victory3) + "!";
+            resultText.text = Xml.GetXmlString(Xml.BattleElement.Victory3) + "!";
         } else {
             Singleton<SoundManager>.singleton.SEPlay(audioClipDefeat);
             Transform trans = ilustImage.transform;
             // Flips the illustration horizontally for a defeat; it is multiplied, so each defeat
             // shown on the same object flips it again.
             trans.localScale *= new Vector2(-1, 1);
-            resultText.text = Xml.GetXmlString<Xml.BattleElement>(Xml.BattleElement.Defeat3);
+            resultText.text = Xml.GetXmlString(Xml.BattleElement.Defeat3);
         }
         
         ilustImage.sprite = publicData.illust[playerIndex];
@@ -141,8 +141,8 @@ public class ResultWindow : MonoBehaviour {
     }
 
     private void SetUIText () {
-        rewardDoubleText.text = Xml.GetXmlString<Xml.ResourceElement>(Xml.ResourceElement.RewardDouble);
-        rewardAgainText.text = Xml.GetXmlString<Xml.BattleElement>(Xml.BattleElement.AdContinue);
+        rewardDoubleText.text = Xml.GetXmlString(Xml.ResourceElement.RewardDouble);
+        rewardAgainText.text = Xml.GetXmlString(Xml.BattleElement.AdContinue);
 
     }
 }
