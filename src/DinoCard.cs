@@ -118,7 +118,7 @@ public class DinoCard : MonoBehaviour
         bool checkComplete = collectNum >= collectMaxNum;
 
         // Only management cards (function 0) show collection progress.
-        if(function != (0))
+        if(function != 0)
         {
             collectSlider.gameObject.SetActive(false);
             return;
@@ -130,7 +130,7 @@ public class DinoCard : MonoBehaviour
         {
             sliderText.text = checkComplete ? Xml.GetXmlString(Xml.UIElement.Complete) : collectNum + "/" + collectMaxNum;
             // The value is a percentage; for example 3/8 collected gives 37.5.
-            collectSlider.value = checkComplete ? 100 : (float)collectNum / (float)collectMaxNum * 100;
+            collectSlider.value = checkComplete ? 100 : (float)collectNum / collectMaxNum * 100;
         }
 
         else

@@ -14,37 +14,35 @@ public sealed class DinoData
     /// </summary>
     public DinoData()
     {
-        dictionary temp = new dictionary();
-        temp.Add(1, new Dino(true));
-        temp.Add(2, new Dino(true));
-        temp.Add(3, new Dino(true));
+        data = new dictionary();
+        data.Add(1, new Dino(true));
+        data.Add(2, new Dino(true));
+        data.Add(3, new Dino(true));
 
-        temp.Add(4, new Dino(false));
-        temp.Add(5, new Dino(false));
-        temp.Add(7, new Dino(false));
-        temp.Add(8, new Dino(false));
-        temp.Add(9, new Dino(false));
-        temp.Add(11, new Dino(false));
-        temp.Add(12, new Dino(false));
-        temp.Add(13, new Dino(false));
-        temp.Add(14, new Dino(false));
-        temp.Add(15, new Dino(false));
-        temp.Add(16, new Dino(false));
-        temp.Add(17, new Dino(false));
-        temp.Add(18, new Dino(false));
-        temp.Add(19, new Dino(false));
-        temp.Add(21, new Dino(false));
-        temp.Add(31, new Dino(false));
-        temp.Add(46, new Dino(false));
-        temp.Add(60, new Dino(false));
-        temp.Add(61, new Dino(false));
-        temp.Add(62, new Dino(false));
-        temp.Add(63, new Dino(false));
-        temp.Add(64, new Dino(false));
-        temp.Add(65, new Dino(false));
-        temp.Add(66, new Dino(false));
-
-        data = temp;
+        data.Add(4, new Dino(false));
+        data.Add(5, new Dino(false));
+        data.Add(7, new Dino(false));
+        data.Add(8, new Dino(false));
+        data.Add(9, new Dino(false));
+        data.Add(11, new Dino(false));
+        data.Add(12, new Dino(false));
+        data.Add(13, new Dino(false));
+        data.Add(14, new Dino(false));
+        data.Add(15, new Dino(false));
+        data.Add(16, new Dino(false));
+        data.Add(17, new Dino(false));
+        data.Add(18, new Dino(false));
+        data.Add(19, new Dino(false));
+        data.Add(21, new Dino(false));
+        data.Add(31, new Dino(false));
+        data.Add(46, new Dino(false));
+        data.Add(60, new Dino(false));
+        data.Add(61, new Dino(false));
+        data.Add(62, new Dino(false));
+        data.Add(63, new Dino(false));
+        data.Add(64, new Dino(false));
+        data.Add(65, new Dino(false));
+        data.Add(66, new Dino(false));
     }
 
     /// <summary>
@@ -53,21 +51,21 @@ public sealed class DinoData
     /// </summary>
     public void Reset()
     {
-        int dinoUplock = 0;
+        int dinoUnlock = 0;
 
-        foreach (KeyValuePair<int, Dino> value  in data)
+        foreach (KeyValuePair<int, Dino> pair in data)
         {
-            value.Value.currentAttack = 0;
-            value.Value.currentSmash = 0;
-            value.Value.currentDefence = 0;
-            value.Value.currentSkin = 0;
+            pair.Value.currentAttack = 0;
+            pair.Value.currentSmash = 0;
+            pair.Value.currentDefence = 0;
+            pair.Value.currentSkin = 0;
             // A fresh Unlock restores the default skin and motion lists as well.
-            value.Value.unlock = new Dino.Unlock();
+            pair.Value.unlock = new Dino.Unlock();
 
-            if (dinoUplock < 3)
+            if (dinoUnlock < 3)
             {
-                dinoUplock++;
-                value.Value.unlock.dino = true;
+                dinoUnlock++;
+                pair.Value.unlock.dino = true;
             }
         }
     }

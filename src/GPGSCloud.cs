@@ -105,12 +105,12 @@ public class GPGSCloud : MonoBehaviour
         // The picker has no caller to answer, so an earlier request's callback hears nothing of it.
         cloudCallback = delegate { };
         uint maxNumToDisplay = 1;
-        bool _allowDelete = true;
-        bool _allowReadOnly = true;
+        bool allowDelete = true;
+        bool allowReadOnly = true;
 
         if(GameService.GetSign) { // 로그인 된 상황이면
             ISavedGameClient client = PlayGamesPlatform.Instance.SavedGame;
-            client.ShowSelectSavedGameUI("dinobattlearena Google Cloud", maxNumToDisplay, _allowDelete, _allowReadOnly, OnSavedGameSelected);
+            client.ShowSelectSavedGameUI("dinobattlearena Google Cloud", maxNumToDisplay, allowDelete, allowReadOnly, OnSavedGameSelected);
 
         } else   cloudCallback(CallbackState.NotSign);
 

@@ -18,8 +18,8 @@ public class GPGSSaveData {
     /// </summary>
     public TimeSpan totalPlayingTime {
         get { 
-            var nowtime = DateTime.Now.Subtract(loadedTime);         
-			return this.playingTime.Add (nowtime);
+            var elapsed = DateTime.Now.Subtract(loadedTime);         
+			return this.playingTime.Add (elapsed);
         }
     }
 }

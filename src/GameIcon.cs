@@ -62,7 +62,7 @@ public class GameIcon : MonoBehaviour {
     public void PlayResultEffect (int _result) {
         if (_result != -1) {
             // _result follows BattleResult: 0 player wins, 1 enemy wins, -1 draw.
-            bool player = (_result == 0) ? true : false;
+            bool player = _result == 0;
             StartCoroutine(IEPlayWinEffect(player));
             StartCoroutine(IEPlayFailEffect(!player));
         } else {
@@ -86,8 +86,8 @@ public class GameIcon : MonoBehaviour {
     private IEnumerator IEPlayFailEffect (bool _player) {
         int player = _player ? 0 : 1;
         RectTransform rect = icon[player].GetComponent<RectTransform>();
-        Vector2 vv = new Vector2(0f, 4f);
-        Color cc = new Color(0f, 0f, 0f, 0.05f);
+        Vector2 drop = new Vector2(0f, 4f);
+        Color fade = new Color(0f, 0f, 0f, 0.05f);
 
         while (true) {
             // Loop ends once the front image is fully transparent; with alpha 1 and steps of 0.05
@@ -95,10 +95,10 @@ public class GameIcon : MonoBehaviour {
             if (iconImage1[player].color.a <= 0f) {
                 break;
             }
-            rect.anchoredPosition -= vv;
-            iconImage1[player].color -= cc;
-            iconImage2[player].color -= cc;
-            iconImage3[player].color -= cc;
+            rect.anchoredPosition -= drop;
+            iconImage1[player].color -= fade;
+            iconImage2[player].color -= fade;
+            iconImage3[player].color -= fade;
             yield return new WaitForSeconds(Time.deltaTime);
         }
     }

@@ -27,9 +27,9 @@ public class GameService : MonoBehaviour {
         gameServiceUI.SilentLogin();
     }
 
-    public static void SignIn(Action<bool> _singIn) {
+    public static void SignIn(Action<bool> _signIn) {
         Social.localUser.Authenticate((bool success) => {
-            _singIn(success);
+            _signIn(success);
         });
     }
 

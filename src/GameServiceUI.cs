@@ -289,7 +289,7 @@ public class GameServiceUI : MonoBehaviour {
                 expSlider.maxValue = classExp[i];
                 // Divides and then multiplies by the same value, so this equals totalUnlock when
                 // the max is non-zero.
-                expSlider.value = (float)totalUnlock / (float)classExp[i] * classExp[i];
+                expSlider.value = (float)totalUnlock / classExp[i] * classExp[i];
                 break;
             }
             else if (i == classExp.Length - 1) {

@@ -159,8 +159,8 @@ public sealed class DataToBinary
         {
             // Stored playing time plus time since loadedTime. With 2 h stored and a load 30 min
             // ago, the result is 2 h 30 min.
-            TimeSpan temp = DateTime.Now.Subtract(new DateTime(loadedTime));
-            return new TimeSpan(playingTime).Add(temp);
+            TimeSpan elapsed = DateTime.Now.Subtract(new DateTime(loadedTime));
+            return new TimeSpan(playingTime).Add(elapsed);
         }
     }
 

@@ -360,31 +360,31 @@ public class Scene01 : MonoBehaviour
 
 	public void _Cheat_Unlock()
 	{
-		foreach (KeyValuePair<int, DinoData.Dino> data in this.data)
+		foreach (KeyValuePair<int, DinoData.Dino> kvp in this.data)
 		{
-			data.Value.unlock.dino = true;
-			data.Value.unlock.story = true;
-			for (int i = 0; i < data.Value.unlock.skin.Count; i++)
+			kvp.Value.unlock.dino = true;
+			kvp.Value.unlock.story = true;
+			for (int i = 0; i < kvp.Value.unlock.skin.Count; i++)
 			{
-				data.Value.unlock.skin[i] = true;
+				kvp.Value.unlock.skin[i] = true;
 			}
 
 			// Needs at least four motion groups, each with five or more entries, because of the
 			// assignments to index 4 below.
-			for (int i = 0; i < data.Value.unlock.motion.Count; i++)
+			for (int i = 0; i < kvp.Value.unlock.motion.Count; i++)
 			{
-				for (int j = 0; j < data.Value.unlock.motion[i].Count; j++)
+				for (int j = 0; j < kvp.Value.unlock.motion[i].Count; j++)
 				{
-					data.Value.unlock.motion[i][j] = true;
+					kvp.Value.unlock.motion[i][j] = true;
 				}
 			}
 
 			// The fifth slot of group 0 follows useAtk5. The fifth slots of groups 1 to 3 stay
 			// locked.
-			data.Value.unlock.motion[0][4] = setting[data.Key].useAtk5;
-			data.Value.unlock.motion[1][4] = false;
-			data.Value.unlock.motion[2][4] = false;
-			data.Value.unlock.motion[3][4] = false;
+			kvp.Value.unlock.motion[0][4] = setting[kvp.Key].useAtk5;
+			kvp.Value.unlock.motion[1][4] = false;
+			kvp.Value.unlock.motion[2][4] = false;
+			kvp.Value.unlock.motion[3][4] = false;
 		}
 	}
 

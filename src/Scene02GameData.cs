@@ -42,9 +42,7 @@ public class Scene02GameData : MonoBehaviour {
         indexList[1] = Singleton<GameData>.singleton.SystemData.enemyIndex;
 
         // Both sides are looked up on their own, so a shared index sets both numbers.
-        Dictionary<int, DinoSetting.Dino>.Enumerator e = setting.GetEnumerator();
-        while (e.MoveNext()) {
-            var current = e.Current;
+        foreach (KeyValuePair<int, DinoSetting.Dino> current in setting) {
             if (current.Value.index == indexList[0]) {
                 numberList[0] = current.Key;
             }
@@ -146,8 +144,7 @@ public class Scene02GameData : MonoBehaviour {
 
     public float GetDamage (bool _player) {
         int player = _player ? 0 : 1;
-        float _damage = dinoList[player].damage;
-        return _damage;
+        return dinoList[player].damage;
     }
 
 }

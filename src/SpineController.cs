@@ -221,7 +221,7 @@ public sealed class SpineController : MonoBehaviour
     // 스파인 이벤트 발동 시 실행 메서드
     private void SpineSoundEvent(TrackEntry trackEntry, Spine.Event e)
     {
-        string _name = e.Data.Name;
+        string eventName = e.Data.Name;
         // Only event names that match a member of Events play a sound, and the name is then used
         // as the key into DinoSound.sound, so each Events member needs an entry there under the
         // same spelling.
@@ -229,9 +229,9 @@ public sealed class SpineController : MonoBehaviour
 
         for (int i = 0; i < events.Length; i++)
         {
-            if (events[i] == _name)
+            if (events[i] == eventName)
             {
-                Singleton<SoundManager>.singleton.SEPlay(DinoSound.sound[_name]);
+                Singleton<SoundManager>.singleton.SEPlay(DinoSound.sound[eventName]);
                 return;
             }
         }
@@ -350,11 +350,11 @@ public sealed class SpineController : MonoBehaviour
     }
 
     // 현재 모션 시간 반환
-    public float GetCurrentMotionTime(float temp = 0f)
+    public float GetCurrentMotionTime(float _extraTime = 0f)
     {
-        // This throws when nothing plays on track 0. temp is added to the duration as extra time.
-        if (isSprite)   return anim.state.GetCurrent(0).Animation.Duration + temp;
-        else            return graphic.AnimationState.GetCurrent(0).Animation.Duration + temp;
+        // This throws when nothing plays on track 0. _extraTime is added to the duration.
+        if (isSprite)   return anim.state.GetCurrent(0).Animation.Duration + _extraTime;
+        else            return graphic.AnimationState.GetCurrent(0).Animation.Duration + _extraTime;
     }
 
 
