@@ -178,8 +178,8 @@ public class BattleSelect : MonoBehaviour
 	private void SetPlayerDinoSpine()
 	{
 		// 스파인 삭제
-		foreach (Transform temp in playerSpinePostion)
-			Destroy(temp.gameObject);
+		foreach (Transform child in playerSpinePostion)
+			Destroy(child.gameObject);
 
 		// 스파인 추가 및 세팅
 		if (playerNumber == 13) playerSpinePostion.localScale = new Vector2(0.25f, 0.25f);
@@ -193,8 +193,8 @@ public class BattleSelect : MonoBehaviour
 	// 오른쪽에 스파인을 배치한다
 	private void SetEnemyDinoSpine()
 	{
-		foreach (Transform temp in enemySpinePostion)
-			Destroy(temp.gameObject);
+		foreach (Transform child in enemySpinePostion)
+			Destroy(child.gameObject);
 
 		// The negative x scale mirrors the enemy so it faces the player.
 		if (enemyNumber == 13) enemySpinePostion.localScale = new Vector2(-0.25f, 0.25f);
